@@ -15,6 +15,7 @@ using CForeNetImport;
 using fr;
 using frim;
 using Microsoft.VisualC.MFC;
+using w = ATL.CAtlBasePtr;
 
 internal partial class Module1
 {
@@ -42,11 +43,15 @@ internal partial class Module1
 	[FixedAddressValueType]
 	internal static uint __exit_list_size_app_domain;
 
+	/// <summary>
+	/// The exit lists' ends are function-pointer lists held as void*: Mono cannot load a field typed
+	/// delegate*&lt;void&gt;*.
+	/// </summary>
 	[FixedAddressValueType]
-	internal static unsafe delegate*<void>* __onexitbegin_app_domain;
+	internal static unsafe void* __onexitbegin_app_domain;
 
 	[FixedAddressValueType]
-	internal static unsafe delegate*<void>* __onexitend_app_domain;
+	internal static unsafe void* __onexitend_app_domain;
 
 	[FixedAddressValueType]
 	internal static unsafe void* ds;
@@ -60,20 +65,22 @@ internal partial class Module1
 	[FixedAddressValueType]
 	internal static bh fb;
 
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	public static extern unsafe int InternalDllMain(HINSTANCE__* p0, uint p1, void* p2);
 
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern int AfxIsModuleDll();
 
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern unsafe HINSTANCE__* AfxGetInstanceHandleHelper();
 
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	public static extern unsafe int RawDllMain(HINSTANCE__* p0, uint p1, void* p2);
@@ -82,7 +89,7 @@ internal partial class Module1
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	public static extern unsafe void* _getFiberPtrId();
 
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void _amsg_exit(int p0);
@@ -92,134 +99,144 @@ internal partial class Module1
 	public static extern void __security_init_cookie();
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void Sleep(uint p0);
 
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-	[SuppressUnmanagedCodeSecurity]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public static extern void xv(string p0, Exception p1);
+	/// <summary>
+	/// Reports a failed start-up: the step's message, with what made it fail.
+	/// </summary>
+	public static void xv(string p0, Exception p1)
+	{
+		throw new Exception(p0, p1);
+	}
 
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-	[SuppressUnmanagedCodeSecurity]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public static extern void xv(string p0);
+	public static void xv(string p0)
+	{
+		throw new Exception(p0);
+	}
+
+	public static void xw()
+	{
+		throw new Exception();
+	}
+
+	/// <summary>
+	/// A failed rollback: both the original fault and the rollback's, the original first.
+	/// </summary>
+	public static void xx(Exception p0, Exception p1)
+	{
+		throw new AggregateException(Array.FindAll(new Exception[] { p0, p1 }, e => e != null));
+	}
+
+	/// <summary>
+	/// Registers p0 for the domain's unload and the process's exit.
+	/// </summary>
+	public static void xy(EventHandler p0)
+	{
+		AppDomain.CurrentDomain.DomainUnload += p0;
+		AppDomain.CurrentDomain.ProcessExit += p0;
+	}
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-	[SuppressUnmanagedCodeSecurity]
-	public static extern void xw();
-
-	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-	public static extern void xx(Exception p0, Exception p1);
-
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[SuppressUnmanagedCodeSecurity]
-	public static extern void xy(EventHandler p0);
-
-	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern void _cexit();
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern void terminate();
 
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void* _encode_pointer(void* p0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	public static extern unsafe void* _decode_pointer(void* p0);
 
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern unsafe void* _encoded_null();
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	public static extern unsafe int __FrameUnwindFilter(_EXCEPTION_POINTERS* p0);
 
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern unsafe char* ya(am* p0);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern unsafe int yb(am* p0);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern unsafe char* yc(am* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[return: MarshalAs(UnmanagedType.U1)]
 	public static extern unsafe bool yd(am* p0);
 
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe w* ye(w* p0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	public static extern unsafe w* ye(w* p0, w* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	public static extern unsafe w* ye(w* p0, char* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void yf(w* p0);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern unsafe w* yg(w* p0, w* p1);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern unsafe w* yg(w* p0, char* p1);
 
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern unsafe am* yh(am* p0, IAtlStringMgr* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void yi(am* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void* @new(uint p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
 	public static extern unsafe void* LocalFree(void* p0);
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
@@ -234,16 +251,17 @@ internal partial class Module1
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	public static extern unsafe _bstr_t* yl(_bstr_t* p0, w* p1);
 
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void AfxThrowInvalidArgException();
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	public static extern unsafe int ym(CWnd* p0, CControlCreationInfo* p1, uint p2, tagPOINT* p3, tagSIZE* p4, CWnd* p5, uint p6);
 
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	public static extern unsafe _bstr_t* yn(_bstr_t* p0, IForeNETAssembly* p1);
@@ -273,24 +291,26 @@ internal partial class Module1
 	public static extern unsafe void yt(CMakeArgs* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void SysFreeString(char* p0);
 
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int yu(IStringList* p0, _bstr_t* p1);
 
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe _bstr_t* yv(IStringList* p0, _bstr_t* p1, int p2);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
 	public static extern void AfxThrowOleException(int p0);
 
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int memcpy_s(void* p0, uint p1, void* p2, uint p3);
@@ -300,12 +320,12 @@ internal partial class Module1
 	public static extern unsafe _bstr_t* yw(INamedEntityModel* p0, _bstr_t* p1);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern unsafe CControlCreationInfo* yx(CControlCreationInfo* p0);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern unsafe AFX_MAINTAIN_STATE2* yy(AFX_MAINTAIN_STATE2* p0, AFX_MODULE_STATE* p1);
 
@@ -325,23 +345,24 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe au* zc(IMetabaseObjectDescriptor* p0, au* p1, IMetabaseBindContext* p2);
 
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern void _com_issue_error(int p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	public static extern unsafe void delete(void* p0);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern int _purecall();
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	public static extern unsafe void zd(void* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
@@ -354,25 +375,26 @@ internal partial class Module1
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
 	public static extern unsafe int VariantChangeType(tagVARIANT* p0, tagVARIANT* p1, ushort p2, ushort p3);
 
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public static extern unsafe int zg(IForeCallbackInfo* p0, _bstr_t* p1, _bstr_t* p2, _bstr_t* p3, tagForeCompilerMessageType p4, int p5, int p6);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern unsafe void VariantInit(tagVARIANT* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
 	public static extern void AfxThrowMemoryException();
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern int AfxDeactivateActCtx(uint p0, uint p1);
 
@@ -380,142 +402,142 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void _com_issue_errorex(int p0, IUnknown* p1, _GUID* p2);
 
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe COleControlSite* zh(COleControlSite* p0, COleControlContainer* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	public static extern unsafe int zi(COleControlSite* p0, CWnd* p1, _GUID* p2, char* p3, uint p4, tagPOINT* p5, tagSIZE* p6, uint p7, CFile* p8, int p9, char* p10);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	public static extern unsafe int zi(COleControlSite* p0, CWnd* p1, _GUID* p2, char* p3, uint p4, tagRECT* p5, uint p6, CFile* p7, int p8, char* p9);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int zj(COleControlSite* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void zk(COleControlSite* p0, int p1, ushort p2, ushort p3, void* p4, byte* p5, sbyte* p6);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe uint zo(COleControlSite* p0);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern unsafe int zp(COleControlSite* p0, uint p1, uint p2, uint p3);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern unsafe int zq(COleControlSite* p0, uint p1, uint p2, uint p3);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void zr(COleControlSite* p0, char* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	public static extern unsafe void zs(COleControlSite* p0, w* p1);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern unsafe int zt(COleControlSite* p0);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern unsafe int zu(COleControlSite* p0, int p1);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	public static extern unsafe void zv(COleControlSite* p0, int p1, int p2, int p3, int p4);
 
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern unsafe int zw(COleControlSite* p0, CWnd* p1, int p2, int p3, int p4, int p5, uint p6);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	public static extern unsafe int zx(COleControlSite* p0, int p1);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern unsafe int zy(COleControlSite* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	public static extern unsafe int zz(COleControlSite* p0, int p1);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern unsafe CWnd* aaa(COleControlSite* p0, tagMSG* p1);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	public static extern unsafe CWnd* aaa(COleControlSite* p0);
 
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void aab(COleControlSite* p0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	public static extern unsafe void aac(COleControlSite* p0, int p1, ushort p2, char* p3, CWnd* p4);
 
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern unsafe void aad(COleControlSite* p0, int p1, CWnd* p2);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern unsafe int aae(COleControlSite* p0);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern unsafe void aaf(COleControlSite* p0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	public static extern unsafe void aag(COleControlSite* p0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	public static extern unsafe int aah(COleControlSite* p0, _GUID* p1, CFile* p2, int p3, char* p4);
 
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern unsafe AFX_INTERFACEMAP* aai();
 
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe AFX_INTERFACEMAP* aaj(COleControlSite* p0);
@@ -525,176 +547,176 @@ internal partial class Module1
 	public static extern unsafe int aak(ICollection* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe IAtlStringMgr* AfxGetStringManager();
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern unsafe int InterlockedDecrement(int* p0);
 
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int InterlockedIncrement(int* p0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	public static extern unsafe CRuntimeClass* aal(CCmdTarget* p0);
 
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern unsafe int aam(CCmdTarget* p0, uint p1, int p2, void* p3, AFX_CMDHANDLERINFO* p4);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void aan(CCmdTarget* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int aao(CCmdTarget* p0, int p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int aap(CCmdTarget* p0, _GUID* p1);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern unsafe uint aaq(CCmdTarget* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe CTypeLibCache* aar(CCmdTarget* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int aas(CCmdTarget* p0, uint p1, ITypeLib** p2);
 
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe AFX_MSGMAP* aat(CCmdTarget* p0);
 
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern unsafe AFX_OLECMDMAP* aau(CCmdTarget* p0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	public static extern unsafe AFX_DISPMAP* aav(CCmdTarget* p0);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern unsafe AFX_CONNECTIONMAP* aaw(CCmdTarget* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	public static extern unsafe AFX_EVENTSINKMAP* aax(CCmdTarget* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	public static extern unsafe uint aay(CCmdTarget* p0, void* p1, void** p2);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	public static extern unsafe uint aaz(CCmdTarget* p0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	public static extern unsafe uint aba(CCmdTarget* p0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	public static extern unsafe int abb(CCmdTarget* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe IUnknown* abc(CCmdTarget* p0, void* p1);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern unsafe int abd(CCmdTarget* p0, CPtrArray* p1);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern unsafe IConnectionPoint* abe(CCmdTarget* p0, _GUID* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	public static extern unsafe w* ye(w* p0, tagVARIANT* p1);
 
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int VariantClear(tagVARIANT* p0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	public static extern unsafe int abf(CWinFormsControlSite* p0, int p1, tagMSG* p2);
 
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern unsafe void abg(CWinFormsControlSite* p0, int p1, ushort p2, void* p3);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	public static extern unsafe void abh(CWinFormsControlSite* p0, int p1, ushort p2, sbyte* p3);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern unsafe uint abi(CWinFormsControlSite* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	public static extern unsafe int abj(CWinFormsControlSite* p0, CControlCreationInfo* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int abk(CWinFormsControlSite* p0, CWnd* p1, _GUID* p2, CControlCreationInfo* p3, char* p4, uint p5, tagPOINT* p6, tagSIZE* p7, uint p8, CFile* p9, int p10, char* p11);
 
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern unsafe void abl(CWinFormsControlSite* p0);
 
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern unsafe void pp(CWinFormsControlSite* p0, aj* p1, ak* p2);
 
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern unsafe uint SysStringLen(char* p0);
 
-	[DllImport(null, SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+	[DllImport("KeForeNetNative", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe char* SysAllocString(char* p0);

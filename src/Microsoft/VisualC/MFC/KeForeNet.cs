@@ -67,6 +67,14 @@ namespace Microsoft.VisualC.MFC
     [NativeCppClass, MiscellaneousBits(64), DebugInfoInPDB, StructLayout(LayoutKind.Sequential, Size = 4)]
     internal struct _bstr_t
     {
+        /// <summary>
+        /// The shared block: the string at 0, a second buffer at 4 and the count at 8.
+        /// </summary>
+        [NativeCppClass, MiscellaneousBits(64), DebugInfoInPDB, StructLayout(LayoutKind.Sequential, Size = 12)]
+        internal struct Data_t
+        {
+        }
+
         [SpecialName]
         public static unsafe void CopyConstruct(_bstr_t* o, _bstr_t* p)
         {
@@ -77,7 +85,7 @@ namespace Microsoft.VisualC.MFC
             if (value != 0)
             {
                 // Bumps the counter 8 bytes past the held pointer to account for the new copy.
-                Module1.InterlockedIncrement(value + 8);
+                Module1.InterlockedIncrement((int*)(value + 8));
             }
         }
 
@@ -89,7 +97,7 @@ namespace Microsoft.VisualC.MFC
             if (value != 0u)
             {
                 // The slot is zeroed after the hand-off, so a repeated Destruct does nothing.
-                Module1.nt(value);
+                Module1.nt((_bstr_t.Data_t*)value);
                 *(int*)o = 0;
             }
         }
