@@ -14,8 +14,6 @@ using Microsoft.VisualC.MFC;
 
 internal static unsafe class Program
 {
-    private const string Forms = ", System.Windows.Forms, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089";
-
     private static void Main()
     {
         Console.WriteLine("== Module start-up and shut-down");
@@ -57,7 +55,7 @@ internal static unsafe class Program
         }
         Console.WriteLine($"nr slot, read back: {Module1.pu(&filled)}");
         Module1.no(&filled);
-        CAtlBasePtr atl = Atl("ATL string"), atlCopy;
+        CAtlBasePtr atl = Kernel.Atl("ATL string"), atlCopy;
         CAtlBasePtr.CopyConstruct(&atlCopy, &atl);
         CAtlBasePtr.Destruct(&atl);
         Console.WriteLine($"ATL string copied, original destroyed, copy reads: {Module1.px(&atlCopy)} ({Module1.yb((am*)&atlCopy)} chars)");
@@ -72,8 +70,8 @@ internal static unsafe class Program
         Kernel.kn_add(kernel[4], "System.Xml, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089");
         Kernel.kn_add(kernel[4], "NoSuch.Assembly");
         IForeNETModule** modules = stackalloc IForeNETModule*[] { (IForeNETModule*)kernel[0], (IForeNETModule*)kernel[1] };
-        char** names = stackalloc char*[] { Bstr("Main"), Bstr("Empty") };
-        char** texts = stackalloc char*[] { Bstr("Sub Main;\nBegin\nEnd Sub Main;"), Bstr("") };
+        char** names = stackalloc char*[] { Kernel.Bstr("Main"), Kernel.Bstr("Empty") };
+        char** texts = stackalloc char*[] { Kernel.Bstr("Sub Main;\nBegin\nEnd Sub Main;"), Kernel.Bstr("") };
         bool ok = Module1.qs(modules, names, texts, 2, (IForeCallbackInfo*)kernel[2], (IStringList*)kernel[3], (IForeNETMakeArgs*)kernel[4]);
         for (int i = 0; Kernel.kn_message(kernel[2], i, out int kind, out int line, out int column, out char* module, out char* text) != 0; i++)
         {
@@ -108,31 +106,31 @@ internal static unsafe class Program
     {
         Console.WriteLine("== Reach .NET objects");
         CError error = default(CError);
-        CRuntimeImpl* runtime = New<CRuntimeImpl>();
+        CRuntimeImpl* runtime = Kernel.New<CRuntimeImpl>();
         Module1.ri(runtime, 1);
-        CRuntimeObjectImpl* text = FromVariant(runtime, 8, (IntPtr)Bstr("Hello, kernel"));
-        CRuntimeTypeImpl* stringType = New<CRuntimeTypeImpl>();
+        CRuntimeObjectImpl* text = Kernel.FromVariant(8, (IntPtr)Kernel.Bstr("Hello, kernel"));
+        CRuntimeTypeImpl* stringType = Kernel.New<CRuntimeTypeImpl>();
         Module1.rw(stringType, text);
         Console.WriteLine($"rw: {Module1.xg((aq*)((nint)stringType + 4))}");
-        CRuntimeType* comparable = (CRuntimeType*)TypeNamed("System.IComparable"), objectType = (CRuntimeType*)TypeNamed("System.Object");
+        CRuntimeType* comparable = (CRuntimeType*)Kernel.TypeNamed("System.IComparable"), objectType = (CRuntimeType*)Kernel.TypeNamed("System.Object");
         Console.WriteLine($"uf IComparable from String: {Module1.uf(comparable, (CRuntimeType*)stringType, &error)}, String from Object: {Module1.uf((CRuntimeType*)stringType, objectType, &error)}");
-        CRuntimeObjectImpl* form = Construct(runtime, "System.Windows.Forms.Form" + Forms), button = Construct(runtime, "System.Windows.Forms.Button" + Forms);
-        CRuntimeTypeImpl* formType = New<CRuntimeTypeImpl>();
+        CRuntimeObjectImpl* form = Kernel.Construct("System.Windows.Forms.Form" + Kernel.Forms), button = Kernel.Construct("System.Windows.Forms.Button" + Kernel.Forms);
+        CRuntimeTypeImpl* formType = Kernel.New<CRuntimeTypeImpl>();
         Module1.rw(formType, form);
         Console.WriteLine($"ug Form: {Module1.ug((CRuntimeType*)formType, &error)}, String: {Module1.ug((CRuntimeType*)stringType, &error)}");
         Console.WriteLine($"vp Button without a window: {Module1.vp((CRuntimeObject*)button, &error)}, the text: {Module1.vp((CRuntimeObject*)text, &error)}");
-        CRuntimeMethodBindingImpl* binding = New<CRuntimeMethodBindingImpl>();
+        CRuntimeMethodBindingImpl* binding = Kernel.New<CRuntimeMethodBindingImpl>();
         Module1.rq(binding, runtime, 2);
         Module1.rt(binding, (int)(BindingFlags.Public | BindingFlags.Instance));
-        CRuntimeTypeImpl* int32 = TypeNamed("System.Int32");
+        CRuntimeTypeImpl* int32 = Kernel.TypeNamed("System.Int32");
         Module1.tf(binding, 0, int32);
         Module1.tf(binding, 1, int32);
-        CRuntimeMethodImpl* method = New<CRuntimeMethodImpl>();
-        Console.WriteLine($"rz Substring(Int32, Int32): {Find(method, stringType, "Substring", binding)}, Substrnig: {Find(method, stringType, "Substrnig", binding)}, kept: {Module1.xi((aj*)((nint)method + 4))}");
-        CRuntimeMethodArgsImpl* args = New<CRuntimeMethodArgsImpl>();
+        CRuntimeMethodImpl* method = Kernel.New<CRuntimeMethodImpl>();
+        Console.WriteLine($"rz Substring(Int32, Int32): {Kernel.Find(method, stringType, "Substring", binding)}, Substrnig: {Kernel.Find(method, stringType, "Substrnig", binding)}, kept: {Module1.xi((aj*)((nint)method + 4))}");
+        CRuntimeMethodArgsImpl* args = Kernel.New<CRuntimeMethodArgsImpl>();
         Module1.sb(args, method);
         Console.WriteLine($"sb, uw: {Module1.uw((CRuntimeMethodArgs*)args, &error)} arguments");
-        CRuntimeObjectImpl* seven = FromVariant(runtime, 3, (IntPtr)7), six = FromVariant(runtime, 3, (IntPtr)6), result = NewObject();
+        CRuntimeObjectImpl* seven = Kernel.FromVariant(3, (IntPtr)7), six = Kernel.FromVariant(3, (IntPtr)6), result = Kernel.NewObject();
         Module1.uz((CRuntimeMethodArgs*)args, &error, 0, (CRuntimeObject*)seven);
         Module1.uz((CRuntimeMethodArgs*)args, &error, 1, (CRuntimeObject*)six);
         Module1.sa(method, text, args, result, &error);
@@ -149,11 +147,11 @@ internal static unsafe class Program
     {
         Console.WriteLine("== Events");
         CError error = default(CError);
-        CRuntimeImpl* runtime = New<CRuntimeImpl>();
+        CRuntimeImpl* runtime = Kernel.New<CRuntimeImpl>();
         Module1.ri(runtime, 1);
-        CRuntimeObjectImpl* button = Construct(runtime, "System.Windows.Forms.Button" + Forms), panel = Construct(runtime, "System.Windows.Forms.Panel" + Forms);
+        CRuntimeObjectImpl* button = Kernel.Construct("System.Windows.Forms.Button" + Kernel.Forms), panel = Kernel.Construct("System.Windows.Forms.Panel" + Kernel.Forms);
         void* onClick = Kernel.kn_new(Kernel.Invoke), onAdded = Kernel.kn_new(Kernel.Invoke);
-        CRuntimeEventHandlerImpl* click = Attach(button, "Click", onClick), added = Attach(panel, "ControlAdded", onAdded);
+        CRuntimeEventHandlerImpl* click = Kernel.Attach(button, "Click", onClick), added = Kernel.Attach(panel, "ControlAdded", onAdded);
         Button target = (Button)Module1.xi((aj*)((nint)button + 8));
         target.PerformClick();
         target.PerformClick();
@@ -164,7 +162,7 @@ internal static unsafe class Program
         target.PerformClick();
         Console.WriteLine($"detached with vm, another click: {Kernel.kn_calls(onClick, 0)} times");
         void* callback = Kernel.kn_new(Kernel.Form);
-        CRuntimeEventHandlerFormImpl* hook = New<CRuntimeEventHandlerFormImpl>();
+        CRuntimeEventHandlerFormImpl* hook = Kernel.New<CRuntimeEventHandlerFormImpl>();
         Form form = new Form();
         Module1.sp(hook, form, (CRuntimeEventForm*)callback);
         form.Show();
@@ -180,7 +178,7 @@ internal static unsafe class Program
         CError error = default(CError);
         Button button = new Button();
         CWinFormsControlSite* site = CWinFormsEventsHelper.CreateSite(button);
-        CRuntimeObjectImpl* control = NewObject();
+        CRuntimeObjectImpl* control = Kernel.NewObject();
         Console.WriteLine($"rg: {Module1.rg(control, (COleControlSite*)site)}, type {Module1.xi((aj*)((nint)control + 8)).GetType()}");
         Console.WriteLine($"vp before its window: {Module1.vp((CRuntimeObject*)control, &error)}");
         button.CreateControl();
@@ -207,96 +205,5 @@ internal static unsafe class Program
         Console.WriteLine($"dialog shown with CWin32Window: owner is the kernel's window: {dialogOwner == window}");
         owned.Close();
         window.Close();
-    }
-
-    private static T* New<T>() where T : unmanaged
-    {
-        return Module1.rh((T*)Module1.@new((uint)sizeof(T)));
-    }
-
-    private static CRuntimeObjectImpl* NewObject()
-    {
-        return Module1.re((CRuntimeObjectImpl*)Module1.@new((uint)sizeof(CRuntimeObjectImpl)));
-    }
-
-    private static char* Bstr(string s)
-    {
-        fixed (char* p = s)
-        {
-            return Module1.SysAllocString(p);
-        }
-    }
-
-    private static CAtlBasePtr Atl(string s)
-    {
-        CAtlBasePtr atl;
-        fixed (char* p = s)
-        {
-            Module1.ye(&atl, p);
-        }
-        return atl;
-    }
-
-    /// <summary>
-    /// A runtime object holding the kernel's VARIANT of the type vt (VT_I4 3, VT_BSTR 8).
-    /// </summary>
-    private static CRuntimeObjectImpl* FromVariant(CRuntimeImpl* runtime, short vt, IntPtr value)
-    {
-        byte* variant = stackalloc byte[sizeof(tagVARIANT)];
-        Module1.VariantInit((tagVARIANT*)variant);
-        *(short*)variant = vt;
-        *(IntPtr*)(variant + 8) = value;
-        CRuntimeObjectImpl* o = NewObject();
-        Module1.rn(runtime, o, (tagVARIANT*)variant);
-        Module1.VariantClear((tagVARIANT*)variant);
-        return o;
-    }
-
-    private static CRuntimeTypeImpl* TypeNamed(string name)
-    {
-        CRuntimeTypeImpl* type = New<CRuntimeTypeImpl>();
-        CAtlBasePtr atl = Atl(name);
-        Module1.rx(type, &atl);
-        CAtlBasePtr.Destruct(&atl);
-        return type;
-    }
-
-    private static bool Find(CRuntimeMethodImpl* method, CRuntimeTypeImpl* type, string name, CRuntimeMethodBindingImpl* binding)
-    {
-        CAtlBasePtr atl = Atl(name);
-        bool found = Module1.rz(method, type, &atl, binding);
-        CAtlBasePtr.Destruct(&atl);
-        return found;
-    }
-
-    /// <summary>
-    /// A new object of the type named, made through its public constructor without parameters.
-    /// </summary>
-    private static CRuntimeObjectImpl* Construct(CRuntimeImpl* runtime, string typeName)
-    {
-        CError error = default(CError);
-        CRuntimeMethodBindingImpl* binding = New<CRuntimeMethodBindingImpl>();
-        Module1.rq(binding, runtime, 0);
-        Module1.rt(binding, (int)(BindingFlags.Public | BindingFlags.Instance));
-        CRuntimeMethodImpl* constructor = New<CRuntimeMethodImpl>();
-        Find(constructor, TypeNamed(typeName), ".ctor", binding);
-        CRuntimeMethodArgsImpl* args = New<CRuntimeMethodArgsImpl>();
-        Module1.sc(args, 0);
-        CRuntimeObjectImpl* o = NewObject();
-        Module1.sa(constructor, null, args, o, &error);
-        return o;
-    }
-
-    private static CRuntimeEventHandlerImpl* Attach(CRuntimeObjectImpl* instance, string eventName, void* invoke)
-    {
-        CRuntimeTypeImpl* type = New<CRuntimeTypeImpl>();
-        Module1.rw(type, instance);
-        CRuntimeEventImpl* e = New<CRuntimeEventImpl>();
-        CAtlBasePtr atl = Atl(eventName);
-        Module1.sj(e, type, &atl);
-        CAtlBasePtr.Destruct(&atl);
-        CRuntimeEventHandlerImpl* handler = New<CRuntimeEventHandlerImpl>();
-        Module1.sl(handler, e, instance, (CRuntimeEventInvoke*)invoke);
-        return handler;
     }
 }

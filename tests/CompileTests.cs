@@ -27,8 +27,8 @@ public unsafe class CompileTests
         Kernel.kn_add(assembly, "KeForeNet");
         Kernel.kn_add_assembly(args, assembly);
         IForeNETModule** modules = stackalloc IForeNETModule*[] { (IForeNETModule*)main, (IForeNETModule*)empty };
-        char** names = stackalloc char*[] { Native.Bstr("Main"), Native.Bstr("Empty") };
-        char** texts = stackalloc char*[] { Native.Bstr("Sub Main;\nBegin\nEnd Sub Main;"), Native.Bstr("") };
+        char** names = stackalloc char*[] { Kernel.Bstr("Main"), Kernel.Bstr("Empty") };
+        char** texts = stackalloc char*[] { Kernel.Bstr("Sub Main;\nBegin\nEnd Sub Main;"), Kernel.Bstr("") };
 
         bool ok = Module1.qs(modules, names, texts, 2, (IForeCallbackInfo*)callback, (IStringList*)list, (IForeNETMakeArgs*)args);
 

@@ -13,10 +13,10 @@ public unsafe class ControlsTests
         CError error = default(CError);
         Button button = new Button();
         CWinFormsControlSite* site = CWinFormsEventsHelper.CreateSite(button);
-        CRuntimeObjectImpl* control = Native.NewObject();
+        CRuntimeObjectImpl* control = Kernel.NewObject();
         int created = Kernel.stub_count(Kernel.SiteCreated), destroyed = Kernel.stub_count(Kernel.SiteDestroyed);
         Assert.True(Module1.rg(control, (COleControlSite*)site));
-        Assert.Same(button, Native.Target(control));
+        Assert.Same(button, Kernel.Target(control));
         Assert.True(Module1.vp((CRuntimeObject*)control, &error));
         button.CreateControl();
         Assert.Equal(created + 1, Kernel.stub_count(Kernel.SiteCreated));
@@ -37,7 +37,7 @@ public unsafe class ControlsTests
     [Fact]
     public void NoSiteOrNoControlGivesFalse()
     {
-        CRuntimeObjectImpl* control = Native.NewObject();
+        CRuntimeObjectImpl* control = Kernel.NewObject();
         Assert.False(Module1.rg(control, null));
         int errors = Kernel.stub_count(Kernel.InvalidArg);
         CWinFormsControlSite* site = CWinFormsEventsHelper.CreateSite(null);

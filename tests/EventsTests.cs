@@ -7,29 +7,18 @@ using Xunit;
 
 public unsafe class EventsTests
 {
-    private static CRuntimeEventHandlerImpl* Attach(CRuntimeObjectImpl* instance, string eventName, void* invoke)
-    {
-        CRuntimeEventImpl* e = Native.New<CRuntimeEventImpl>();
-        CAtlBasePtr atl = Native.Atl(eventName);
-        Module1.sj(e, Native.TypeOf(instance), &atl);
-        CAtlBasePtr.Destruct(&atl);
-        CRuntimeEventHandlerImpl* handler = Native.New<CRuntimeEventHandlerImpl>();
-        Module1.sl(handler, e, instance, (CRuntimeEventInvoke*)invoke);
-        return handler;
-    }
-
     [Fact]
     public void KernelHandlerIsCalledUntilDetached()
     {
         CError error = default(CError);
-        CRuntimeObjectImpl* button = Native.Construct("System.Windows.Forms.Button" + Native.Forms);
+        CRuntimeObjectImpl* button = Kernel.Construct("System.Windows.Forms.Button" + Kernel.Forms);
         void* invoke = Kernel.kn_new(Kernel.Invoke);
-        CRuntimeEventHandlerImpl* handler = Attach(button, "Click", invoke);
-        ((Button)Native.Target(button)).PerformClick();
-        ((Button)Native.Target(button)).PerformClick();
+        CRuntimeEventHandlerImpl* handler = Kernel.Attach(button, "Click", invoke);
+        ((Button)Kernel.Target(button)).PerformClick();
+        ((Button)Kernel.Target(button)).PerformClick();
         Assert.Equal(2, Kernel.kn_calls(invoke, 0));
         Module1.vm((CRuntimeEventHandler*)handler, &error);
-        ((Button)Native.Target(button)).PerformClick();
+        ((Button)Kernel.Target(button)).PerformClick();
         Assert.Equal(2, Kernel.kn_calls(invoke, 0));
         Assert.Equal(0, *(int*)&error);
         Kernel.kn_free(invoke);
@@ -39,15 +28,15 @@ public unsafe class EventsTests
     public void OtherDelegateTypesDetachTwiceAndMissingEvents()
     {
         CError error = default(CError);
-        CRuntimeObjectImpl* panel = Native.Construct("System.Windows.Forms.Panel" + Native.Forms);
+        CRuntimeObjectImpl* panel = Kernel.Construct("System.Windows.Forms.Panel" + Kernel.Forms);
         void* invoke = Kernel.kn_new(Kernel.Invoke);
-        CRuntimeEventHandlerImpl* added = Attach(panel, "ControlAdded", invoke), missing = Attach(panel, "NoSuchEvent", invoke);
-        ((Panel)Native.Target(panel)).Controls.Add(new Label());
+        CRuntimeEventHandlerImpl* added = Kernel.Attach(panel, "ControlAdded", invoke), missing = Kernel.Attach(panel, "NoSuchEvent", invoke);
+        ((Panel)Kernel.Target(panel)).Controls.Add(new Label());
         Assert.Equal(1, Kernel.kn_calls(invoke, 0));
         Module1.vm((CRuntimeEventHandler*)added, &error);
         Module1.vm((CRuntimeEventHandler*)added, &error);
         Module1.vm((CRuntimeEventHandler*)missing, &error);
-        ((Panel)Native.Target(panel)).Controls.Add(new Label());
+        ((Panel)Kernel.Target(panel)).Controls.Add(new Label());
         Assert.Equal(1, Kernel.kn_calls(invoke, 0));
         Assert.Equal(0, *(int*)&error);
         Kernel.kn_free(invoke);
@@ -57,7 +46,7 @@ public unsafe class EventsTests
     public void FormReportsShownAndDestroyedUntilReleased()
     {
         void* callback = Kernel.kn_new(Kernel.Form);
-        CRuntimeEventHandlerFormImpl* hook = Native.New<CRuntimeEventHandlerFormImpl>();
+        CRuntimeEventHandlerFormImpl* hook = Kernel.New<CRuntimeEventHandlerFormImpl>();
         Form form = new Form(), released = new Form();
         Module1.sp(hook, form, (CRuntimeEventForm*)callback);
         form.Show();

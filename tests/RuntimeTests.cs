@@ -9,7 +9,7 @@ public unsafe class RuntimeTests
 {
     private static CRuntimeObjectImpl* Text()
     {
-        return Native.FromVariant(8, (IntPtr)Native.Bstr("Hello, kernel"));
+        return Kernel.FromVariant(8, (IntPtr)Kernel.Bstr("Hello, kernel"));
     }
 
     /// <summary>
@@ -17,9 +17,9 @@ public unsafe class RuntimeTests
     /// </summary>
     private static CRuntimeMethodArgsImpl* Substring(CRuntimeObjectImpl* text, CRuntimeMethodImpl* method)
     {
-        CRuntimeTypeImpl* int32 = Native.TypeNamed("System.Int32");
-        Assert.True(Native.Find(method, Native.TypeOf(text), "Substring", Native.Binding(int32, int32)));
-        CRuntimeMethodArgsImpl* args = Native.New<CRuntimeMethodArgsImpl>();
+        CRuntimeTypeImpl* int32 = Kernel.TypeNamed("System.Int32");
+        Assert.True(Kernel.Find(method, Kernel.TypeOf(text), "Substring", Kernel.Binding(int32, int32)));
+        CRuntimeMethodArgsImpl* args = Kernel.New<CRuntimeMethodArgsImpl>();
         Module1.sb(args, method);
         return args;
     }
@@ -28,23 +28,23 @@ public unsafe class RuntimeTests
     public void KernelTypesBindsAndCallsAMethod()
     {
         CError error = default(CError);
-        CRuntimeImpl* runtime = Native.New<CRuntimeImpl>();
+        CRuntimeImpl* runtime = Kernel.New<CRuntimeImpl>();
         Module1.ri(runtime, 1);
-        CRuntimeObjectImpl* text = Text(), result = Native.NewObject();
-        CRuntimeTypeImpl* stringType = Native.TypeOf(text);
+        CRuntimeObjectImpl* text = Text(), result = Kernel.NewObject();
+        CRuntimeTypeImpl* stringType = Kernel.TypeOf(text);
         Assert.Equal(typeof(string), Module1.xg((b.aq*)((nint)stringType + 4)));
-        Assert.True(Module1.uf((CRuntimeType*)Native.TypeNamed("System.IComparable"), (CRuntimeType*)stringType, &error));
-        Assert.False(Module1.uf((CRuntimeType*)stringType, (CRuntimeType*)Native.TypeNamed("System.Object"), &error));
-        CRuntimeObjectImpl* form = Native.Construct("System.Windows.Forms.Form" + Native.Forms);
-        Assert.True(Module1.ug((CRuntimeType*)Native.TypeOf(form), &error));
+        Assert.True(Module1.uf((CRuntimeType*)Kernel.TypeNamed("System.IComparable"), (CRuntimeType*)stringType, &error));
+        Assert.False(Module1.uf((CRuntimeType*)stringType, (CRuntimeType*)Kernel.TypeNamed("System.Object"), &error));
+        CRuntimeObjectImpl* form = Kernel.Construct("System.Windows.Forms.Form" + Kernel.Forms);
+        Assert.True(Module1.ug((CRuntimeType*)Kernel.TypeOf(form), &error));
         Assert.False(Module1.ug((CRuntimeType*)stringType, &error));
-        Assert.True(Module1.vp((CRuntimeObject*)Native.Construct("System.Windows.Forms.Button" + Native.Forms), &error));
+        Assert.True(Module1.vp((CRuntimeObject*)Kernel.Construct("System.Windows.Forms.Button" + Kernel.Forms), &error));
         Assert.False(Module1.vp((CRuntimeObject*)text, &error));
-        CRuntimeMethodImpl* method = Native.New<CRuntimeMethodImpl>();
+        CRuntimeMethodImpl* method = Kernel.New<CRuntimeMethodImpl>();
         CRuntimeMethodArgsImpl* args = Substring(text, method);
         Assert.Equal(2, Module1.uw((CRuntimeMethodArgs*)args, &error));
-        Module1.uz((CRuntimeMethodArgs*)args, &error, 0, (CRuntimeObject*)Native.FromVariant(3, (IntPtr)7));
-        Module1.uz((CRuntimeMethodArgs*)args, &error, 1, (CRuntimeObject*)Native.FromVariant(3, (IntPtr)6));
+        Module1.uz((CRuntimeMethodArgs*)args, &error, 0, (CRuntimeObject*)Kernel.FromVariant(3, (IntPtr)7));
+        Module1.uz((CRuntimeMethodArgs*)args, &error, 1, (CRuntimeObject*)Kernel.FromVariant(3, (IntPtr)6));
         Module1.sa(method, text, args, result, &error);
         byte* variant = stackalloc byte[sizeof(tagVARIANT)];
         Module1.rm(runtime, result, (tagVARIANT*)variant);
@@ -58,7 +58,7 @@ public unsafe class RuntimeTests
     public void MissingTypeIsAssignableToNothing()
     {
         CError error = default(CError);
-        CRuntimeType* missing = (CRuntimeType*)Native.TypeNamed("No.Such.Type"), text = (CRuntimeType*)Native.TypeOf(Text());
+        CRuntimeType* missing = (CRuntimeType*)Kernel.TypeNamed("No.Such.Type"), text = (CRuntimeType*)Kernel.TypeOf(Text());
         Assert.False(Module1.uf(missing, text, &error));
         Assert.False(Module1.uf(text, missing, &error));
         Assert.False(Module1.ug(missing, &error));
@@ -70,12 +70,12 @@ public unsafe class RuntimeTests
     {
         byte* variant = stackalloc byte[sizeof(tagVARIANT)];
         *(short*)variant = 8;
-        *(IntPtr*)(variant + 8) = (IntPtr)Native.Bstr("the kernel's");
+        *(IntPtr*)(variant + 8) = (IntPtr)Kernel.Bstr("the kernel's");
         int bstrFrees = Kernel.stub_count(Kernel.BstrFrees);
         Module1.rm(null, null, (tagVARIANT*)variant);
         Assert.Equal(0, *(short*)variant);
         Assert.Equal(bstrFrees + 1, Kernel.stub_count(Kernel.BstrFrees));
-        CRuntimeMethodArgsImpl* args = Native.New<CRuntimeMethodArgsImpl>();
+        CRuntimeMethodArgsImpl* args = Kernel.New<CRuntimeMethodArgsImpl>();
         Module1.sc(args, 1);
         Module1.sg(args, 0, Text());
         Module1.sg(args, 0, null);
@@ -86,31 +86,31 @@ public unsafe class RuntimeTests
     public void ExceptionsReachTheCErrorAndNotTheCaller()
     {
         CError error = default(CError);
-        CRuntimeObjectImpl* text = Text(), result = Native.NewObject();
-        CRuntimeMethodImpl* method = Native.New<CRuntimeMethodImpl>();
+        CRuntimeObjectImpl* text = Text(), result = Kernel.NewObject();
+        CRuntimeMethodImpl* method = Kernel.New<CRuntimeMethodImpl>();
         CRuntimeMethodArgsImpl* args = Substring(text, method);
         Module1.uz((CRuntimeMethodArgs*)args, &error, 5, (CRuntimeObject*)text);
         Assert.Equal(new IndexOutOfRangeException().HResult, *(int*)((byte*)&error + 4));
-        Module1.sg(args, 0, Native.FromVariant(3, (IntPtr)7));
-        Module1.sg(args, 1, Native.FromVariant(3, (IntPtr)60));
+        Module1.sg(args, 0, Kernel.FromVariant(3, (IntPtr)7));
+        Module1.sg(args, 1, Kernel.FromVariant(3, (IntPtr)60));
         int bstrFrees = Kernel.stub_count(Kernel.BstrFrees);
         Module1.sa(method, text, args, result, &error);
         Assert.Equal(bstrFrees + 1, Kernel.stub_count(Kernel.BstrFrees));
-        Assert.Contains("length", Native.Message(&error));
+        Assert.Contains("length", Kernel.Message(&error));
         Assert.Equal(new ArgumentOutOfRangeException().HResult, *(int*)((byte*)&error + 4));
-        Assert.Null(Native.Target(result));
+        Assert.Null(Kernel.Target(result));
         Module1.no((_bstr_t*)&error);
     }
 
     [Fact]
     public void FailedLookupKeepsTheEarlierMethod()
     {
-        CRuntimeMethodImpl* method = Native.New<CRuntimeMethodImpl>();
+        CRuntimeMethodImpl* method = Kernel.New<CRuntimeMethodImpl>();
         CRuntimeObjectImpl* text = Text();
         Substring(text, method);
-        CRuntimeTypeImpl* int32 = Native.TypeNamed("System.Int32");
-        Assert.False(Native.Find(method, Native.TypeOf(text), "Substrnig", Native.Binding(int32, int32)));
-        Assert.False(Native.Find(method, Native.TypeOf(text), "Substring", Native.Binding(int32, int32, int32)));
+        CRuntimeTypeImpl* int32 = Kernel.TypeNamed("System.Int32");
+        Assert.False(Kernel.Find(method, Kernel.TypeOf(text), "Substrnig", Kernel.Binding(int32, int32)));
+        Assert.False(Kernel.Find(method, Kernel.TypeOf(text), "Substring", Kernel.Binding(int32, int32, int32)));
         Assert.Equal("Substring", ((System.Reflection.MethodBase)Module1.xi((b.aj*)((nint)method + 4))).Name);
     }
 }

@@ -80,7 +80,7 @@ public unsafe class StringsTests
         char** filled = Module1.nr(&slot);
         Assert.Equal(bstrFrees + 1, Count(Kernel.BstrFrees));
         Assert.Equal(0, *(int*)*(int*)&slot);
-        *filled = Native.Bstr("filled by the kernel");
+        *filled = Kernel.Bstr("filled by the kernel");
         Assert.Equal("filled by the kernel", Module1.pu(&slot));
         Module1.no(&slot);
         Assert.Equal(bstrFrees + 2, Count(Kernel.BstrFrees));
@@ -90,7 +90,7 @@ public unsafe class StringsTests
     public void AtlStringCopiesShareTheTextUntilTheLastIsDestroyed()
     {
         int live = Count(Kernel.Live);
-        CAtlBasePtr text = Native.Atl("ATL string"), copy, other = Native.Atl("other");
+        CAtlBasePtr text = Kernel.Atl("ATL string"), copy, other = Kernel.Atl("other");
         CAtlBasePtr.CopyConstruct(&copy, &text);
         Assert.Equal(*(int*)&text, *(int*)&copy);
         CAtlBasePtr.Destruct(&text);

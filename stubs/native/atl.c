@@ -27,7 +27,8 @@ static uint32_t from_text(const wchar16 *s)
     d->mark = ATL_MARK;
     d->refs = 1;
     d->length = n;
-    memcpy(d + 1, s, 2 * n);
+    if (n)
+        memcpy(d + 1, s, 2 * n);
     return (uint32_t)(uintptr_t)(d + 1);
 }
 
