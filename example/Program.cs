@@ -141,6 +141,26 @@ internal static unsafe class Program
         Module1.uz((CRuntimeMethodArgs*)args, &error, 5, (CRuntimeObject*)six);
         Console.WriteLine($"uz argument 5 of 2: CError \"{Module1.pu((_bstr_t*)&error)}\", HRESULT 0x{*(int*)((byte*)&error + 4):X8}");
         Module1.no((_bstr_t*)&error);
+        int live = Kernel.stub_count(Kernel.Live);
+        Module1.rf(text);
+        bool cleared = *(int*)((nint)text + 8) == 0;
+        foreach (CRuntimeObjectImpl* o in new[] { (IntPtr)seven, (IntPtr)six, (IntPtr)result })
+        {
+            Module1.rf(o);
+        }
+        foreach (CRuntimeObjectImpl* o in new[] { (IntPtr)text, (IntPtr)seven, (IntPtr)six, (IntPtr)result })
+        {
+            Module1.delete(o);
+        }
+        Module1.rj(args);
+        Module1.delete(args);
+        Module1.rj(method);
+        Module1.delete(method);
+        Module1.rj(binding);
+        Module1.delete(binding);
+        Module1.rj(runtime);
+        Module1.delete(runtime);
+        Console.WriteLine($"released: handle of the text cleared {cleared}, blocks freed {live - Kernel.stub_count(Kernel.Live)}");
     }
 
     private static void Events()
