@@ -214,9 +214,9 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Runs an exit list newest first and frees it. Its slots are read as void**: Mono cannot take
-	/// the size of a function pointer type. The list is cleared before it runs, so it runs
-	/// once, and its hold on the lock (nh) ends with it.
+	/// Runs an exit list newest first and frees it. The list is cleared before it runs, so it runs
+	/// once, and its hold on the lock (nh) ends with it. Its slots are read as void**: Mono cannot
+	/// take the size of a function pointer type.
 	/// </summary>
 	internal static unsafe void mi(ref void* begin, ref void* end)
 	{
