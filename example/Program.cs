@@ -1,7 +1,6 @@
 // The host example: does the kernel's part of each job on input that it makes, through
 // KeForeNet.dll and the native stand-in library, and prints what comes back.
 using System;
-using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using a;
@@ -119,12 +118,8 @@ internal static unsafe class Program
         Module1.rw(formType, form);
         Console.WriteLine($"ug Form: {Module1.ug((CRuntimeType*)formType, &error)}, String: {Module1.ug((CRuntimeType*)stringType, &error)}");
         Console.WriteLine($"vp Button without a window: {Module1.vp((CRuntimeObject*)button, &error)}, the text: {Module1.vp((CRuntimeObject*)text, &error)}");
-        CRuntimeMethodBindingImpl* binding = Kernel.New<CRuntimeMethodBindingImpl>();
-        Module1.rq(binding, runtime, 2);
-        Module1.rt(binding, (int)(BindingFlags.Public | BindingFlags.Instance));
         CRuntimeTypeImpl* int32 = Kernel.TypeNamed("System.Int32");
-        Module1.tf(binding, 0, int32);
-        Module1.tf(binding, 1, int32);
+        CRuntimeMethodBindingImpl* binding = Kernel.Binding(int32, int32);
         CRuntimeMethodImpl* method = Kernel.New<CRuntimeMethodImpl>();
         Console.WriteLine($"rz Substring(Int32, Int32): {Kernel.Find(method, stringType, "Substring", binding)}, Substrnig: {Kernel.Find(method, stringType, "Substrnig", binding)}, kept: {Module1.xi((aj*)((nint)method + 4))}");
         CRuntimeMethodArgsImpl* args = Kernel.New<CRuntimeMethodArgsImpl>();
@@ -142,14 +137,9 @@ internal static unsafe class Program
         Console.WriteLine($"uz argument 5 of 2: CError \"{Module1.pu((_bstr_t*)&error)}\", HRESULT 0x{*(int*)((byte*)&error + 4):X8}");
         Module1.no((_bstr_t*)&error);
         int live = Kernel.stub_count(Kernel.Live);
-        Module1.rf(text);
-        bool cleared = *(int*)((nint)text + 8) == 0;
-        foreach (CRuntimeObjectImpl* o in new[] { (IntPtr)seven, (IntPtr)six, (IntPtr)result })
-        {
-            Module1.rf(o);
-        }
         foreach (CRuntimeObjectImpl* o in new[] { (IntPtr)text, (IntPtr)seven, (IntPtr)six, (IntPtr)result })
         {
+            Module1.rf(o);
             Module1.delete(o);
         }
         Module1.rj(args);
@@ -160,7 +150,7 @@ internal static unsafe class Program
         Module1.delete(binding);
         Module1.rj(runtime);
         Module1.delete(runtime);
-        Console.WriteLine($"released: handle of the text cleared {cleared}, blocks freed {live - Kernel.stub_count(Kernel.Live)}");
+        Console.WriteLine($"released: blocks freed {live - Kernel.stub_count(Kernel.Live)}");
     }
 
     private static void Events()

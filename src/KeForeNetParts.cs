@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
-using Microsoft.VisualC.MFC;
 using Prognoz.Fore;
 using Prognoz.Fore.Message;
 #region ForeNet

@@ -5,13 +5,11 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Security;
-using System.Threading;
 using a;
 using b;
 using CForeNet;
 using fr;
 using frim;
-using Microsoft.VisualC.MFC;
 using Prognoz.Fore;
 using w = ATL.CAtlBasePtr;
 
@@ -347,14 +345,11 @@ internal partial class Module1
 	internal static unsafe bool qs(IForeNETModule** pModules, char** sNames, char** sTexts, int Count, IForeCallbackInfo* pCallback, IStringList* pMessages, IForeNETMakeArgs* pArgs)
 	{
 		CForeNetMakeRef make = new CForeNetMakeRef();
-		List<IDisposable> built = new List<IDisposable>();
 		make.Info = new CompilationInfo();
 		make.References = new List<object>();
 		for (int i = 0; i < Count; i++)
 		{
-			CForeNETCodeSource source = new CForeNETCodeSource(pModules + i, Module1.pw(sNames[i]), Module1.pw(sTexts[i]));
-			make.Info.Sources.Add(source);
-			built.Add(source);
+			make.Info.Sources.Add(new CForeNETCodeSource(pModules + i, Module1.pw(sNames[i]), Module1.pw(sTexts[i])));
 		}
 		int num = Module1.abn(pArgs);
 		for (int i = 0; i < num; i++)
@@ -370,26 +365,26 @@ internal partial class Module1
 			IForeNETAssembly* assembly = Module1.abq(pArgs, i);
 			make.References.Add(new CForeNetAssemblyReference(&assembly));
 		}
-		foreach (object reference in make.References)
-		{
-			built.Add((IDisposable)reference);
-		}
 		CForeNETMessageVisitor visitor = new CForeNETMessageVisitor(&pCallback, &pMessages);
 		CForeNETReferenceLoader loader = new CForeNETReferenceLoader(&pArgs);
 		make.Visitor = visitor;
 		make.ReferenceLoader = loader;
-		built.Add(visitor);
-		built.Add(loader);
 		try
 		{
 			return Compiler.Compile(make.Info, make.Visitor, make.ReferenceLoader, make.References);
 		}
 		finally
 		{
-			foreach (IDisposable item in built)
+			foreach (ICodeSource source in make.Info.Sources)
 			{
-				item.Dispose();
+				((IDisposable)source).Dispose();
 			}
+			foreach (object reference in make.References)
+			{
+				((IDisposable)reference).Dispose();
+			}
+			visitor.Dispose();
+			loader.Dispose();
 		}
 	}
 

@@ -132,11 +132,6 @@ internal static unsafe class Kernel
         return o;
     }
 
-    public static string Message(CError* error)
-    {
-        return Module1.pu((_bstr_t*)error);
-    }
-
     public static CRuntimeEventHandlerImpl* Attach(CRuntimeObjectImpl* instance, string eventName, void* invoke)
     {
         CRuntimeEventImpl* e = New<CRuntimeEventImpl>();

@@ -96,7 +96,7 @@ public unsafe class RuntimeTests
         int bstrFrees = Kernel.stub_count(Kernel.BstrFrees);
         Module1.sa(method, text, args, result, &error);
         Assert.Equal(bstrFrees + 1, Kernel.stub_count(Kernel.BstrFrees));
-        Assert.Contains("length", Kernel.Message(&error));
+        Assert.Contains("length", Module1.pu((_bstr_t*)&error));
         Assert.Equal(new ArgumentOutOfRangeException().HResult, *(int*)((byte*)&error + 4));
         Assert.Null(Kernel.Target(result));
         Module1.no((_bstr_t*)&error);
