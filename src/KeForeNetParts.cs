@@ -118,6 +118,9 @@ using Prognoz.Fore.Message;
             catch (IOException)
             {
             }
+            catch (ArgumentException)
+            {
+            }
             reference.m_bLoaded = assembly != null;
             return assembly;
         }

@@ -1431,7 +1431,7 @@ internal partial class Module1
 	{
 		nint value = new IntPtr(*(int*)((nint)o + 240));
 		GCHandle gchandle = (GCHandle)value;
-		Control control = ((CWinFormsEventsHelper)gchandle.Target).m_pControl;
+		Control control = ((CWinFormsEventsHelper)gchandle.Target)?.m_pControl;
 		nint value2 = new IntPtr(*(int*)((nint)o + 240));
 		GCHandle gchandle2 = (GCHandle)value2;
 		bool flag = gchandle2.Target == null || control == null;
@@ -1581,14 +1581,13 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// The stored method is cast to MethodInfo. A constructor stored here would make the cast
-	/// throw.
+	/// The arguments take the parameters of the stored method or constructor.
 	/// </summary>
 	internal static unsafe void sb(CRuntimeMethodArgsImpl* o, CRuntimeMethodImpl* pMethod)
 	{
 		nint value = new IntPtr(*(int*)((nint)pMethod + 4));
 		GCHandle gchandle = (GCHandle)value;
-		CMethodArgs value2 = new CMethodArgs((MethodInfo)gchandle.Target);
+		CMethodArgs value2 = new CMethodArgs((MethodBase)gchandle.Target);
 		nint value3 = new IntPtr(*(int*)((nint)o + 4));
 		GCHandle gchandle2 = (GCHandle)value3;
 		gchandle2.Target = value2;

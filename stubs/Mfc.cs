@@ -45,9 +45,19 @@ namespace Microsoft.VisualC.MFC
             return site;
         }
 
+        /// <summary>
+        /// The control no longer reaches the site once it is destroyed.
+        /// </summary>
         internal static unsafe void DestroySite(CWinFormsControlSite* site)
         {
-            GCHandle.FromIntPtr((IntPtr)(*(int*)((byte*)site + 240))).Free();
+            GCHandle handle = GCHandle.FromIntPtr((IntPtr)(*(int*)((byte*)site + 240)));
+            CWinFormsEventsHelper helper = (CWinFormsEventsHelper)handle.Target;
+            if (helper?.m_pControl != null)
+            {
+                helper.m_pControl.HandleCreated -= helper.OnHandleCreated;
+                helper.m_pControl.HandleDestroyed -= helper.OnHandleDestroyed;
+            }
+            handle.Free();
             Module1.delete(site);
         }
     }

@@ -73,6 +73,7 @@ public unsafe class CompileTests
         Assert.Equal("KeForeNet", kernel.ToString());
         Assert.Null(loader.Load(missing));
         Assert.False(missing.m_bLoaded);
+        Assert.Null(loader.Load(new CForeNetAssemblyReference("")));
         kernel.Dispose();
         Kernel.kn_free(kernelAssembly);
     }

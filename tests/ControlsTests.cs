@@ -1,3 +1,4 @@
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using CForeNet;
 using fr;
@@ -44,5 +45,22 @@ public unsafe class ControlsTests
         Assert.False(Module1.rg(control, (COleControlSite*)site));
         Assert.Equal(errors + 1, Kernel.stub_count(Kernel.InvalidArg));
         CWinFormsEventsHelper.DestroySite(site);
+        site = (CWinFormsControlSite*)Module1.@new(244U);
+        *(int*)((byte*)site + 240) = (int)GCHandle.ToIntPtr(GCHandle.Alloc(null));
+        Assert.False(Module1.rg(control, (COleControlSite*)site));
+        Assert.Equal(errors + 2, Kernel.stub_count(Kernel.InvalidArg));
+        CWinFormsEventsHelper.DestroySite(site);
+    }
+
+    [Fact]
+    public void DestroyedSiteHearsNoMoreOfItsControl()
+    {
+        Button button = new Button();
+        CWinFormsControlSite* site = CWinFormsEventsHelper.CreateSite(button);
+        button.CreateControl();
+        CWinFormsEventsHelper.DestroySite(site);
+        int destroyed = Kernel.stub_count(Kernel.SiteDestroyed);
+        button.Dispose();
+        Assert.Equal(destroyed, Kernel.stub_count(Kernel.SiteDestroyed));
     }
 }

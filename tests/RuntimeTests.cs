@@ -103,6 +103,23 @@ public unsafe class RuntimeTests
     }
 
     [Fact]
+    public void ConstructorTakesItsArgumentsByParameter()
+    {
+        CError error = default(CError);
+        CRuntimeTypeImpl* int32 = Kernel.TypeNamed("System.Int32");
+        CRuntimeMethodImpl* constructor = Kernel.New<CRuntimeMethodImpl>();
+        Assert.True(Kernel.Find(constructor, Kernel.TypeNamed("System.Version"), ".ctor", Kernel.Binding(int32, int32)));
+        CRuntimeMethodArgsImpl* args = Kernel.New<CRuntimeMethodArgsImpl>();
+        Module1.sb(args, constructor);
+        Assert.Equal(2, Module1.uw((CRuntimeMethodArgs*)args, &error));
+        Module1.sg(args, 0, Kernel.FromVariant(3, (IntPtr)7));
+        Module1.sg(args, 1, Kernel.FromVariant(3, (IntPtr)6));
+        CRuntimeObjectImpl* result = Kernel.NewObject();
+        Module1.sa(constructor, null, args, result, &error);
+        Assert.Equal(new Version(7, 6), Kernel.Target(result));
+    }
+
+    [Fact]
     public void FailedLookupKeepsTheEarlierMethod()
     {
         CRuntimeMethodImpl* method = Kernel.New<CRuntimeMethodImpl>();

@@ -290,7 +290,7 @@ namespace Microsoft.VisualC.MFC
     {
         #region Constructors
         /// <summary>
-        /// This form sets no parameter info, so GetName needs the MethodInfo constructor.
+        /// This form sets no parameter info, so GetName needs the constructor that takes the method.
         /// </summary>
         public CMethodArgs(int Count)
         {
@@ -304,7 +304,7 @@ namespace Microsoft.VisualC.MFC
             }
         }
 
-        public CMethodArgs(MethodInfo MethodInfo)
+        public CMethodArgs(MethodBase MethodInfo)
         {
             m_ArgCount=0;
             m_Parameters=null;
