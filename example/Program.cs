@@ -162,10 +162,10 @@ internal static unsafe class Program
         CRuntimeObjectImpl* button = Kernel.Construct("System.Windows.Forms.Button" + Kernel.Forms), panel = Kernel.Construct("System.Windows.Forms.Panel" + Kernel.Forms);
         void* onClick = Kernel.kn_new(Kernel.Invoke), onAdded = Kernel.kn_new(Kernel.Invoke);
         CRuntimeEventHandlerImpl* click = Kernel.Attach(button, "Click", onClick), added = Kernel.Attach(panel, "ControlAdded", onAdded);
-        Button target = (Button)Module1.xi((aj*)((nint)button + 8));
+        Button target = (Button)Kernel.Target(button);
         target.PerformClick();
         target.PerformClick();
-        ((Panel)Module1.xi((aj*)((nint)panel + 8))).Controls.Add(new Label());
+        ((Panel)Kernel.Target(panel)).Controls.Add(new Label());
         Console.WriteLine($"Click (EventHandler) reached the kernel {Kernel.kn_calls(onClick, 0)} times, ControlAdded (ControlEventHandler) {Kernel.kn_calls(onAdded, 0)} time");
         Module1.vm((CRuntimeEventHandler*)click, &error);
         Module1.vm((CRuntimeEventHandler*)added, &error);
@@ -189,7 +189,7 @@ internal static unsafe class Program
         Button button = new Button();
         CWinFormsControlSite* site = CWinFormsEventsHelper.CreateSite(button);
         CRuntimeObjectImpl* control = Kernel.NewObject();
-        Console.WriteLine($"rg: {Module1.rg(control, (COleControlSite*)site)}, type {Module1.xi((aj*)((nint)control + 8)).GetType()}");
+        Console.WriteLine($"rg: {Module1.rg(control, (COleControlSite*)site)}, type {Kernel.Target(control).GetType()}");
         Console.WriteLine($"vp before its window: {Module1.vp((CRuntimeObject*)control, &error)}");
         button.CreateControl();
         Console.WriteLine($"window created: site told {Kernel.stub_count(Kernel.SiteCreated)} time (this site: {Kernel.stub_count(Kernel.LastSite) == (int)site}), vp: {Module1.vp((CRuntimeObject*)control, &error)}");
