@@ -736,7 +736,7 @@ internal partial class Module1
 		// stay paired.
 		if (flag)
 		{
-			Module1.InternalDllMain(intPtr, 1U, (void*)0);
+			Module1.InternalDllMain(intPtr, 1U, null);
 		}
 		return o;
 	}
@@ -746,13 +746,13 @@ internal partial class Module1
 		bool flag = *(int*)o != 0;
 		if (flag)
 		{
-			Module1.InternalDllMain((HINSTANCE__*)(*(int*)((nint)o + 4)), 0U, (void*)0);
+			Module1.InternalDllMain((HINSTANCE__*)(*(int*)((nint)o + 4)), 0U, null);
 		}
 	}
 
 	internal static unsafe PostRawDllMain* lp(PostRawDllMain* o)
 	{
-		Module1.RawDllMain((HINSTANCE__*)0, 1U, (void*)0);
+		Module1.RawDllMain(null, 1U, null);
 		return o;
 	}
 
@@ -761,13 +761,13 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void lq()
 	{
-		Module1.RawDllMain((HINSTANCE__*)0, 1U, (void*)0);
-		Module1._atexit_m((delegate*<void>)(&Module1.lr));
+		Module1.RawDllMain(null, 1U, null);
+		Module1._atexit_m(&Module1.lr);
 	}
 
 	internal static unsafe void lr()
 	{
-		Module1.RawDllMain((HINSTANCE__*)0, 0U, (void*)0);
+		Module1.RawDllMain(null, 0U, null);
 	}
 
 	/// <summary>
@@ -792,7 +792,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool lw()
 	{
-		return (byte)((byte)(((byte)(Module1.lu() ? 1 : 0) != 0 && !Module1.de || (byte)(Module1.lv() ? 1 : 0) != 0 && !Module1.dg && Module1.__native_startup_state == __enative_startup_state.__uninitialized) ? 1 : 0)) != 0;
+		return Module1.lu() && !Module1.de || Module1.lv() && !Module1.dg && Module1.__native_startup_state == __enative_startup_state.__uninitialized;
 	}
 
 	internal static void ly()
@@ -812,22 +812,22 @@ internal partial class Module1
 
 	internal static void mb()
 	{
-		Module1.cz = (Progress.State)0;
+		Module1.cz = Progress.State.NotStarted;
 	}
 
 	internal static void mc()
 	{
-		Module1.cu = (Progress.State)0;
+		Module1.cu = Progress.State.NotStarted;
 	}
 
 	internal static void md()
 	{
-		Module1.dc = (Progress.State)0;
+		Module1.dc = Progress.State.NotStarted;
 	}
 
 	internal static void me()
 	{
-		Module1.cp = (Progress.State)0;
+		Module1.cp = Progress.State.NotStarted;
 	}
 
 	/// <summary>
@@ -921,7 +921,7 @@ internal partial class Module1
 		}
 		catch
 		{
-			Module1.xx(innerException, (Exception)null);
+			Module1.xx(innerException, null);
 		}
 	}
 
@@ -970,9 +970,9 @@ internal partial class Module1
 			bool flag3 = flag;
 			if (flag3)
 			{
-				Module1.mq(o, (Exception)null);
+				Module1.mq(o, null);
 			}
-			Module1.xv(Module1.mx((c*)o), (Exception)null);
+			Module1.xv(Module1.mx((c*)o), null);
 		}
 	}
 
@@ -993,7 +993,7 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal static unsafe c* mu(c* o)
 	{
-		IntPtr intPtr = (IntPtr)GCHandle.Alloc((object)null);
+		IntPtr intPtr = (IntPtr)GCHandle.Alloc(null);
 		void* value = intPtr.ToPointer();
 		*(int*)o = (int)value;
 		return o;
@@ -1041,7 +1041,7 @@ internal partial class Module1
 		if (ptr != null)
 		{
 			IntPtr intPtr = new IntPtr(Module1.ds);
-			return (ValueType)GCHandle.FromIntPtr(intPtr);
+			return GCHandle.FromIntPtr(intPtr);
 		}
 		return null;
 	}
@@ -1050,7 +1050,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool nd()
 	{
-		return (byte)((byte)(Module1.nb() != null ? 1 : 0)) != 0;
+		return Module1.nb() != null;
 	}
 
 	/// <summary>
@@ -1108,7 +1108,7 @@ internal partial class Module1
 	internal static bool nh()
 	{
 		Module1.ne();
-		return (byte)(Module1.nd() ? 1 : 0) != 0;
+		return Module1.nd();
 	}
 
 	/// <summary>
@@ -1140,7 +1140,7 @@ internal partial class Module1
 		{
 			IntPtr intPtr = Marshal.AllocHGlobal(128);
 			// The list start is stored encoded, so it must be decoded before use.
-			Module1.dq = (delegate*<void>*)Module1._encode_pointer(intPtr.ToPointer());
+			Module1.dq = Module1._encode_pointer(intPtr.ToPointer());
 			Module1.dr = Module1.dq;
 			Module1.dp = 32U;
 			result = 1;
@@ -1160,7 +1160,7 @@ internal partial class Module1
 		if (flag2)
 		{
 			IntPtr intPtr = Marshal.AllocHGlobal(128);
-			Module1.__onexitbegin_app_domain = (delegate*<void>*)Module1._encode_pointer(intPtr.ToPointer());
+			Module1.__onexitbegin_app_domain = Module1._encode_pointer(intPtr.ToPointer());
 			Module1.__onexitend_app_domain = Module1.__onexitbegin_app_domain;
 			Module1.__exit_list_size_app_domain = 32U;
 		}
@@ -1194,7 +1194,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe _bstr_t* nn(_bstr_t* o, char* s)
 	{
-		_bstr_t.Data_t* ptr = (_bstr_t.Data_t*)Module1.@new(12U);
+		_bstr_t.Data_t* ptr = (_bstr_t.Data_t*)Module1.@new((uint)sizeof(_bstr_t.Data_t));
 		bool flag = false;
 		_bstr_t.Data_t* ptr2;
 		try
@@ -1228,7 +1228,7 @@ internal partial class Module1
 			bool flag4 = !flag;
 			if (flag4)
 			{
-				Module1.delete((void*)ptr);
+				Module1.delete(ptr);
 			}
 		}
 		*(int*)o = (int)ptr2;
@@ -1311,7 +1311,7 @@ internal partial class Module1
 			Module1.nt((_bstr_t.Data_t*)num);
 			*(int*)o = 0;
 		}
-		_bstr_t.Data_t* ptr = (_bstr_t.Data_t*)Module1.@new(12U);
+		_bstr_t.Data_t* ptr = (_bstr_t.Data_t*)Module1.@new((uint)sizeof(_bstr_t.Data_t));
 		bool flag2 = false;
 		_bstr_t.Data_t* ptr2;
 		try
@@ -1335,7 +1335,7 @@ internal partial class Module1
 			bool flag4 = !flag2;
 			if (flag4)
 			{
-				Module1.delete((void*)ptr);
+				Module1.delete(ptr);
 			}
 		}
 		*(int*)o = (int)ptr2;
@@ -1372,7 +1372,7 @@ internal partial class Module1
 			{
 				Module1.zd((void*)num3);
 			}
-			Module1.delete((void*)o);
+			Module1.delete(o);
 		}
 		return num;
 	}
@@ -1403,7 +1403,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool pn(CMakeArgs* o, int lOp)
 	{
-		return (byte)((byte)((*(int*)((nint)o + 4) & lOp) == 0 ? 0 : 1)) != 0;
+		return (*(int*)((nint)o + 4) & lOp) != 0;
 	}
 
 	/// <summary>
@@ -1509,7 +1509,7 @@ internal partial class Module1
 		bool flag = Object != null;
 		if (flag)
 		{
-			nint value = new IntPtr((void*)Value);
+			nint value = new IntPtr(Value);
 			nint value2 = new IntPtr(*(int*)((nint)Object + 8));
 			GCHandle gchandle = (GCHandle)value2;
 			Marshal.GetNativeVariantForObject(gchandle.Target, value);
@@ -1911,7 +1911,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool wl(al* o)
 	{
-		return (byte)((byte)((*(int*)o != 0) ? 1 : 0)) != 0;
+		return *(int*)o != 0;
 	}
 
 	internal static unsafe IForeNETModuleContent* wt(ae* o)

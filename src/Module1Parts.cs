@@ -110,7 +110,7 @@ internal partial class Module1
 		{
 			Module1.ll(o);
 		}
-		Module1._atexit_m((delegate*<void>)(&Module1.lo));
+		Module1._atexit_m(&Module1.lo);
 	}
 
 	internal static unsafe void lo()
@@ -423,7 +423,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void rn(CRuntimeImpl* o, CRuntimeObjectImpl* Object, tagVARIANT* Value)
 	{
-		object value = Marshal.GetObjectForNativeVariant(new IntPtr((void*)Value));
+		object value = Marshal.GetObjectForNativeVariant(new IntPtr(Value));
 		nint value2 = new IntPtr(*(int*)((nint)Object + 8));
 		GCHandle gchandle = (GCHandle)value2;
 		gchandle.Target = value;

@@ -93,7 +93,7 @@ namespace Microsoft.VisualC.MFC
         public static unsafe void Destruct(_bstr_t* o)
         {
             // A zero slot means nothing is held, so Destruct is then a no-op.
-            uint value = (uint)(*(unchecked((int*)o)));
+            uint value = (uint)(*(int*)o);
             if (value != 0u)
             {
                 // The slot is zeroed after the hand-off, so a repeated Destruct does nothing.
