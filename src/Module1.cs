@@ -889,8 +889,7 @@ internal partial class Module1
 			// process-wide cleanup in mo.
 			bool flag2 = Interlocked.Decrement(ref Module1.dh) == 0;
 			Module1._app_exit_callback();
-			bool flag3 = flag2;
-			if (flag3)
+			if (flag2)
 			{
 				Module1.mo();
 			}
@@ -909,8 +908,7 @@ internal partial class Module1
 		{
 			bool flag = Interlocked.Decrement(ref Module1.dh) == 0;
 			Module1.mm();
-			bool flag2 = flag;
-			if (flag2)
+			if (flag)
 			{
 				Module1.mo();
 			}
@@ -956,8 +954,7 @@ internal partial class Module1
 		{
 			// Undoes the dh increment only when it really happened, so a failure before it does
 			// not unbalance the domain count.
-			bool flag2 = flag;
-			if (flag2)
+			if (flag)
 			{
 				Module1.mq(o, ex);
 			}
@@ -967,8 +964,7 @@ internal partial class Module1
 		}
 		catch
 		{
-			bool flag3 = flag;
-			if (flag3)
+			if (flag)
 			{
 				Module1.mq(o, null);
 			}
@@ -1132,11 +1128,10 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal static unsafe int _initatexit_m()
 	{
-		bool flag = true;
 		int result = 0;
 		// Allocates only when the lock is ready, and returns 0 otherwise.
-		bool flag2 = Module1.nh() == flag;
-		if (flag2)
+		bool flag = Module1.nh();
+		if (flag)
 		{
 			IntPtr intPtr = Marshal.AllocHGlobal(128);
 			// The list start is stored encoded, so it must be decoded before use.
@@ -1155,9 +1150,8 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal static unsafe int _initatexit_app_domain()
 	{
-		bool flag = true;
-		bool flag2 = Module1.nh() == flag;
-		if (flag2)
+		bool flag = Module1.nh();
+		if (flag)
 		{
 			IntPtr intPtr = Marshal.AllocHGlobal(128);
 			Module1.__onexitbegin_app_domain = Module1._encode_pointer(intPtr.ToPointer());
@@ -1432,9 +1426,7 @@ internal partial class Module1
 		nint value = new IntPtr(*(int*)((nint)o + 240));
 		GCHandle gchandle = (GCHandle)value;
 		Control control = ((CWinFormsEventsHelper)gchandle.Target)?.m_pControl;
-		nint value2 = new IntPtr(*(int*)((nint)o + 240));
-		GCHandle gchandle2 = (GCHandle)value2;
-		bool flag = gchandle2.Target == null || control == null;
+		bool flag = gchandle.Target == null || control == null;
 		if (flag)
 		{
 			Module1.AfxThrowInvalidArgException();
@@ -1477,9 +1469,7 @@ internal partial class Module1
 			nint value2 = new IntPtr(*(int*)((nint)o + 8));
 			GCHandle gchandle = (GCHandle)value2;
 			gchandle.Target = value;
-			nint value3 = new IntPtr(*(int*)((nint)o + 8));
-			GCHandle gchandle2 = (GCHandle)value3;
-			bool flag2 = gchandle2.Target != null;
+			bool flag2 = gchandle.Target != null;
 			if (flag2)
 			{
 				result = true;
@@ -1644,9 +1634,7 @@ internal partial class Module1
 		nint value4 = new IntPtr(*(int*)((nint)o + 4));
 		GCHandle gchandle3 = (GCHandle)value4;
 		gchandle3.Target = value3;
-		nint value5 = new IntPtr(*(int*)((nint)o + 4));
-		GCHandle gchandle4 = (GCHandle)value5;
-		((CEventHandler)gchandle4.Target).DoCreate();
+		((CEventHandler)gchandle3.Target).DoCreate();
 	}
 
 	/// <summary>
@@ -1660,9 +1648,7 @@ internal partial class Module1
 		bool flag = gchandle.Target != null;
 		if (flag)
 		{
-			nint value2 = new IntPtr(*(int*)((nint)o + 4));
-			GCHandle gchandle2 = (GCHandle)value2;
-			((CEventHandler)gchandle2.Target).DoDestroy();
+			((CEventHandler)gchandle.Target).DoDestroy();
 		}
 	}
 
@@ -1675,9 +1661,7 @@ internal partial class Module1
 		nint value2 = new IntPtr(*(int*)((nint)o + 4));
 		GCHandle gchandle = (GCHandle)value2;
 		gchandle.Target = value;
-		nint value3 = new IntPtr(*(int*)((nint)o + 4));
-		GCHandle gchandle2 = (GCHandle)value3;
-		((CEventHandlerForm)gchandle2.Target).DoCreate(pInstance);
+		((CEventHandlerForm)gchandle.Target).DoCreate(pInstance);
 	}
 
 	/// <summary>
