@@ -729,14 +729,14 @@ internal partial class Module1
 	{
 		*(int*)o = 0;
 		*(int*)o = Module1.AfxIsModuleDll();
-		HINSTANCE__* intPtr = Module1.AfxGetInstanceHandleHelper();
-		*(int*)((nint)o + 4) = (int)intPtr;
+		HINSTANCE__* hInstance = Module1.AfxGetInstanceHandleHelper();
+		*(int*)((nint)o + 4) = (int)hInstance;
 		bool flag = *(int*)o != 0;
 		// The attach call runs only in a module DLL. lm checks the same flag, so attach and detach
 		// stay paired.
 		if (flag)
 		{
-			Module1.InternalDllMain(intPtr, 1U, null);
+			Module1.InternalDllMain(hInstance, 1U, null);
 		}
 		return o;
 	}

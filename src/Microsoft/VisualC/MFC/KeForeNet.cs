@@ -304,12 +304,12 @@ namespace Microsoft.VisualC.MFC
             }
         }
 
-        public CMethodArgs(MethodBase MethodInfo)
+        public CMethodArgs(MethodBase Method)
         {
             m_ArgCount=0;
             m_Parameters=null;
             m_Values=null;
-            ParameterInfo[] p=MethodInfo.GetParameters();
+            ParameterInfo[] p=Method.GetParameters();
             m_Parameters=p;
             int Len;
             Len=p.Length;
@@ -480,10 +480,8 @@ namespace Microsoft.VisualC.MFC
         {
             if(Instance!=null)
             {
-                EventHandler method=EventDestroyed;
-                EventHandler method2=EventShown;
-                Instance.HandleCreated+=method2;
-                Instance.HandleDestroyed+=method;
+                Instance.HandleCreated+=EventShown;
+                Instance.HandleDestroyed+=EventDestroyed;
             }
         }
         #endregion
