@@ -107,7 +107,7 @@ internal static unsafe class Program
         CError error = default(CError);
         CRuntimeImpl* runtime = Kernel.New<CRuntimeImpl>();
         Module1.ri(runtime, 1);
-        CRuntimeObjectImpl* text = Kernel.FromVariant(8, (IntPtr)Kernel.Bstr("Hello, kernel"));
+        CRuntimeObjectImpl* text = Kernel.FromVariant(VarEnum.VT_BSTR, (IntPtr)Kernel.Bstr("Hello, kernel"));
         CRuntimeTypeImpl* stringType = Kernel.New<CRuntimeTypeImpl>();
         Module1.rw(stringType, text);
         Console.WriteLine($"rw: {Module1.xg((aq*)((nint)stringType + 4))}");
@@ -125,7 +125,7 @@ internal static unsafe class Program
         CRuntimeMethodArgsImpl* args = Kernel.New<CRuntimeMethodArgsImpl>();
         Module1.sb(args, method);
         Console.WriteLine($"sb, uw: {Module1.uw((CRuntimeMethodArgs*)args, &error)} arguments");
-        CRuntimeObjectImpl* seven = Kernel.FromVariant(3, (IntPtr)7), six = Kernel.FromVariant(3, (IntPtr)6), result = Kernel.NewObject();
+        CRuntimeObjectImpl* seven = Kernel.FromVariant(VarEnum.VT_I4, (IntPtr)7), six = Kernel.FromVariant(VarEnum.VT_I4, (IntPtr)6), result = Kernel.NewObject();
         Module1.uz((CRuntimeMethodArgs*)args, &error, 0, (CRuntimeObject*)seven);
         Module1.uz((CRuntimeMethodArgs*)args, &error, 1, (CRuntimeObject*)six);
         Module1.sa(method, text, args, result, &error);

@@ -118,13 +118,13 @@ internal static unsafe class Kernel
     }
 
     /// <summary>
-    /// The kernel's VARIANT of the type vt (VT_I4 3, VT_BSTR 8) as a runtime object.
+    /// The kernel's VARIANT of the type vt as a runtime object.
     /// </summary>
-    public static CRuntimeObjectImpl* FromVariant(short vt, IntPtr value)
+    public static CRuntimeObjectImpl* FromVariant(VarEnum vt, IntPtr value)
     {
         byte* variant = stackalloc byte[sizeof(tagVARIANT)];
         Module1.VariantInit((tagVARIANT*)variant);
-        *(short*)variant = vt;
+        *(short*)variant = (short)vt;
         *(IntPtr*)(variant + 8) = value;
         CRuntimeObjectImpl* o = NewObject();
         Module1.rn(null, o, (tagVARIANT*)variant);

@@ -39,7 +39,7 @@ namespace Microsoft.VisualC.MFC
         /// </summary>
         internal static unsafe CWinFormsControlSite* CreateSite(Control pControl)
         {
-            CWinFormsControlSite* site = (CWinFormsControlSite*)Module1.@new(244U);
+            CWinFormsControlSite* site = (CWinFormsControlSite*)Module1.@new((uint)sizeof(CWinFormsControlSite));
             CWinFormsEventsHelper helper = new CWinFormsEventsHelper((CWinFormsControlSite*)((byte*)site + 236), pControl);
             *(int*)((byte*)site + 240) = (int)GCHandle.ToIntPtr(GCHandle.Alloc(helper));
             return site;

@@ -45,7 +45,7 @@ public unsafe class ControlsTests
         Assert.False(Module1.rg(control, (COleControlSite*)site));
         Assert.Equal(errors + 1, Kernel.stub_count(Kernel.InvalidArg));
         CWinFormsEventsHelper.DestroySite(site);
-        site = (CWinFormsControlSite*)Module1.@new(244U);
+        site = (CWinFormsControlSite*)Module1.@new((uint)sizeof(CWinFormsControlSite));
         *(int*)((byte*)site + 240) = (int)GCHandle.ToIntPtr(GCHandle.Alloc(null));
         Assert.False(Module1.rg(control, (COleControlSite*)site));
         Assert.Equal(errors + 2, Kernel.stub_count(Kernel.InvalidArg));

@@ -9,7 +9,7 @@ public unsafe class RuntimeTests
 {
     private static CRuntimeObjectImpl* Text()
     {
-        return Kernel.FromVariant(8, (IntPtr)Kernel.Bstr("Hello, kernel"));
+        return Kernel.FromVariant(VarEnum.VT_BSTR, (IntPtr)Kernel.Bstr("Hello, kernel"));
     }
 
     /// <summary>
@@ -43,12 +43,12 @@ public unsafe class RuntimeTests
         CRuntimeMethodImpl* method = Kernel.New<CRuntimeMethodImpl>();
         CRuntimeMethodArgsImpl* args = Substring(text, method);
         Assert.Equal(2, Module1.uw((CRuntimeMethodArgs*)args, &error));
-        Module1.uz((CRuntimeMethodArgs*)args, &error, 0, (CRuntimeObject*)Kernel.FromVariant(3, (IntPtr)7));
-        Module1.uz((CRuntimeMethodArgs*)args, &error, 1, (CRuntimeObject*)Kernel.FromVariant(3, (IntPtr)6));
+        Module1.uz((CRuntimeMethodArgs*)args, &error, 0, (CRuntimeObject*)Kernel.FromVariant(VarEnum.VT_I4, (IntPtr)7));
+        Module1.uz((CRuntimeMethodArgs*)args, &error, 1, (CRuntimeObject*)Kernel.FromVariant(VarEnum.VT_I4, (IntPtr)6));
         Module1.sa(method, text, args, result, &error);
         byte* variant = stackalloc byte[sizeof(tagVARIANT)];
         Module1.rm(runtime, result, (tagVARIANT*)variant);
-        Assert.Equal(8, *(short*)variant);
+        Assert.Equal((short)VarEnum.VT_BSTR, *(short*)variant);
         Assert.Equal("kernel", Marshal.GetObjectForNativeVariant((IntPtr)variant));
         Marshal.FreeBSTR(*(IntPtr*)(variant + 8));
         Assert.Equal(0, *(int*)&error);
@@ -69,11 +69,11 @@ public unsafe class RuntimeTests
     public void NullRuntimeObjectGivesEmptyVariantAndNullArgument()
     {
         byte* variant = stackalloc byte[sizeof(tagVARIANT)];
-        *(short*)variant = 8;
+        *(short*)variant = (short)VarEnum.VT_BSTR;
         *(IntPtr*)(variant + 8) = (IntPtr)Kernel.Bstr("the kernel's");
         int bstrFrees = Kernel.stub_count(Kernel.BstrFrees);
         Module1.rm(null, null, (tagVARIANT*)variant);
-        Assert.Equal(0, *(short*)variant);
+        Assert.Equal((short)VarEnum.VT_EMPTY, *(short*)variant);
         Assert.Equal(bstrFrees + 1, Kernel.stub_count(Kernel.BstrFrees));
         CRuntimeMethodArgsImpl* args = Kernel.New<CRuntimeMethodArgsImpl>();
         Module1.sc(args, 1);
@@ -91,8 +91,8 @@ public unsafe class RuntimeTests
         CRuntimeMethodArgsImpl* args = Substring(text, method);
         Module1.uz((CRuntimeMethodArgs*)args, &error, 5, (CRuntimeObject*)text);
         Assert.Equal(new IndexOutOfRangeException().HResult, *(int*)((byte*)&error + 4));
-        Module1.sg(args, 0, Kernel.FromVariant(3, (IntPtr)7));
-        Module1.sg(args, 1, Kernel.FromVariant(3, (IntPtr)60));
+        Module1.sg(args, 0, Kernel.FromVariant(VarEnum.VT_I4, (IntPtr)7));
+        Module1.sg(args, 1, Kernel.FromVariant(VarEnum.VT_I4, (IntPtr)60));
         int bstrFrees = Kernel.stub_count(Kernel.BstrFrees);
         Module1.sa(method, text, args, result, &error);
         Assert.Equal(bstrFrees + 1, Kernel.stub_count(Kernel.BstrFrees));
@@ -112,8 +112,8 @@ public unsafe class RuntimeTests
         CRuntimeMethodArgsImpl* args = Kernel.New<CRuntimeMethodArgsImpl>();
         Module1.sb(args, constructor);
         Assert.Equal(2, Module1.uw((CRuntimeMethodArgs*)args, &error));
-        Module1.sg(args, 0, Kernel.FromVariant(3, (IntPtr)7));
-        Module1.sg(args, 1, Kernel.FromVariant(3, (IntPtr)6));
+        Module1.sg(args, 0, Kernel.FromVariant(VarEnum.VT_I4, (IntPtr)7));
+        Module1.sg(args, 1, Kernel.FromVariant(VarEnum.VT_I4, (IntPtr)6));
         CRuntimeObjectImpl* result = Kernel.NewObject();
         Module1.sa(constructor, null, args, result, &error);
         Assert.Equal(new Version(7, 6), Kernel.Target(result));

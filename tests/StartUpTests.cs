@@ -21,7 +21,7 @@ public unsafe class StartUpTests
         Module1.mp(null, EventArgs.Empty);
         int dh = Module1.dh;
         Module1.__native_startup_state = __enative_startup_state.__initializing;
-        LanguageSupport* languageSupport = Module1.ms((LanguageSupport*)Module1.@new(4));
+        LanguageSupport* languageSupport = Module1.ms((LanguageSupport*)Module1.@new((uint)sizeof(LanguageSupport)));
         Exception ex = Assert.ThrowsAny<Exception>(() => Module1.mr(languageSupport));
         Module1.mt(languageSupport);
         Module1.__native_startup_state = __enative_startup_state.__uninitialized;
