@@ -1,4 +1,4 @@
-// The host example: does the kernel's part of each job on input that it makes, through
+// The host example: does the kernel's part in each use of the DLL on input that it makes, through
 // KeForeNet.dll and the native stand-in library, and prints what comes back.
 using System;
 using System.Runtime.InteropServices;
