@@ -1732,8 +1732,7 @@ internal partial class Module1
 	{
 		try
 		{
-			CRuntimeTypeImpl* impl = (CRuntimeTypeImpl*)Value;
-			Module1.tf((CRuntimeMethodBindingImpl*)o, Index, impl);
+			Module1.tf((CRuntimeMethodBindingImpl*)o, Index, (CRuntimeTypeImpl*)Value);
 		}
 		catch (Exception ex)
 		{
@@ -1774,10 +1773,9 @@ internal partial class Module1
 		try
 		{
 			Type type = Module1.xg((aq*)((nint)o + 4));
-			Type formType = typeof(Form);
-			if (type != null && formType != null)
+			if (type != null)
 			{
-				result = formType.IsAssignableFrom(type);
+				result = typeof(Form).IsAssignableFrom(type);
 			}
 		}
 		catch (Exception ex)
@@ -1808,8 +1806,7 @@ internal partial class Module1
 	{
 		try
 		{
-			CRuntimeObjectImpl* impl = (CRuntimeObjectImpl*)Value;
-			Module1.sg((CRuntimeMethodArgsImpl*)o, Index, impl);
+			Module1.sg((CRuntimeMethodArgsImpl*)o, Index, (CRuntimeObjectImpl*)Value);
 		}
 		catch (Exception ex)
 		{
